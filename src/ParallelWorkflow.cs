@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.Activities;
+using System.Diagnostics;
+using System.Threading;
+
+namespace ParallelWorkflow
+{
+    class Program
+    {
+        static int numberOfCalcs = 100;
+        static int numberOfThreadsRunning = numberOfCalcs;
+        static string workflowInArg = "itemList";
+        static ManualResetEvent eventDone = new ManualResetEvent(false);
+        static void Main(string[] args)
+        {
+            Trace.WriteLine(String.Format("Number Of Threads: {0}", numberOfCalcs));
+            List<double> iList = new List<double>();
+            for (int i = 0; i < numberOfCalcs; i++) iList.Add(Convert.ToDouble(i));
+            Dictionary<string, object> p = new Dictionary<string, object>();
+            p.Add(workflowInArg, iList); 
+            RunSimpleForeach(p); RunParallelForeach(p); RunMultiThreading();
+            Trace.Flush();
+        }
+
+        private static void RunMultiThreading()
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+
+            for (int i = 0; i < numberOfCalcs; i++)
+            {
+                WorkflowApplication wfApp = new WorkflowApplication(new MultiThreadWorkflow());
+                wfApp.Completed = WorkflowAppCompleted;
+                wfApp.Run();
+            }
+            eventDone.WaitOne();
+            Trace.WriteLine("**** MultiThread Workflow, Elapsed Time: " + sw.Elapsed.ToString());
+        }
+
+        private static void RunParallelForeach(Dictionary<string, object> p)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            WorkflowInvoker.Invoke(new ParallelForeachWorkflow(), p);
+            Trace.WriteLine("**** Parallel Foreach, Elapsed Time: " + sw.Elapsed.ToString());
+        }
+
+        private static void RunSimpleForeach(Dictionary<string, object> p)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            WorkflowInvoker.Invoke(new ForeachWorkflow(), p);
+            Trace.WriteLine("**** Simple Foreach, Elapsed Time: " + sw.Elapsed.ToString());
+        }
+
+        public static void WorkflowAppCompleted(WorkflowApplicationCompletedEventArgs e)
+        {
+            if (e.CompletionState == ActivityInstanceState.Faulted)
+            {
+                Trace.WriteLine(String.Format("Workflow {0} Terminated.", e.InstanceId.ToString()));
+                Trace.WriteLine(String.Format("Exception: {0}\n{1}", e.TerminationException.GetType().FullName, e.TerminationException.Message));
+            }
+            else if (e.CompletionState == ActivityInstanceState.Canceled)
+            {
+                Trace.WriteLine("Canceled!");
+            }
+            else
+            {
+                if (Interlocked.Decrement(ref numberOfThreadsRunning) == 0)
+                {
+                    eventDone.Set();
+                }
+            }
+        }
+    }
+
+
+    public sealed class LongRunningCalcActivity : CodeActivity
+    {
+        public InArgument<TimeSpan> Duration { get; set; }
+
+        protected override void Execute(CodeActivityContext context)
+        {
+            System.Threading.Thread.Sleep(context.GetValue(this.Duration));
+        }
+    }
+}
