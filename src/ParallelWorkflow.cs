@@ -14,6 +14,7 @@ namespace ParallelWorkflow
         static ManualResetEvent eventDone = new ManualResetEvent(false);
         static void Main(string[] args)
         {
+            Trace.Listeners.Add(new ConsoleTraceListener());
             Trace.WriteLine(String.Format("Number Of Threads: {0}", numberOfCalcs));
             List<double> iList = new List<double>();
             for (int i = 0; i < numberOfCalcs; i++) iList.Add(Convert.ToDouble(i));
