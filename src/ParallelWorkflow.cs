@@ -63,12 +63,9 @@ namespace ParallelWorkflow
             {
                 Trace.WriteLine("Canceled!");
             }
-            else
+            if (Interlocked.Decrement(ref numberOfThreadsRunning) == 0)
             {
-                if (Interlocked.Decrement(ref numberOfThreadsRunning) == 0)
-                {
-                    eventDone.Set();
-                }
+                eventDone.Set();
             }
         }
     }

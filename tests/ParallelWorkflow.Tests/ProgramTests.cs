@@ -3,6 +3,7 @@ using System.Activities;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
@@ -76,8 +77,10 @@ namespace ParallelWorkflow.Tests
         }
 
         [Fact]
-        public void FaultedWorkflowIsReportedWithItsException()
+        public void FaultedWorkflowIsReportedWithItsExceptionAndCountedDown()
         {
+            FieldInfo running = typeof(Program).GetField("numberOfThreadsRunning", BindingFlags.NonPublic | BindingFlags.Static);
+            int runningBefore = (int)running.GetValue(null);
             StringWriter output = new StringWriter();
             TextWriterTraceListener listener = new TextWriterTraceListener(output);
             ManualResetEvent completed = new ManualResetEvent(false);
@@ -100,6 +103,7 @@ namespace ParallelWorkflow.Tests
                 Trace.Listeners.Remove(listener);
             }
             Assert.StartsWith(String.Format("Workflow {0} Terminated.\nException: System.ArgumentOutOfRangeException\n", instanceId), output.ToString().Replace("\r", ""));
+            Assert.Equal(runningBefore - 1, (int)running.GetValue(null));
         }
     }
 }
