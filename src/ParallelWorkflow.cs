@@ -16,11 +16,11 @@ namespace ParallelWorkflow
         {
             Trace.Listeners.Add(new ConsoleTraceListener());
             Trace.WriteLine(String.Format("Number Of Threads: {0}", numberOfCalcs));
-            List<double> iList = new List<double>();
-            for (int i = 0; i < numberOfCalcs; i++) iList.Add(Convert.ToDouble(i));
-            Dictionary<string, object> p = new Dictionary<string, object>();
-            p.Add(workflowInArg, iList); 
-            RunSimpleForeach(p); RunParallelForeach(p); RunMultiThreading();
+            List<double> itemList = new List<double>();
+            for (int i = 0; i < numberOfCalcs; i++) itemList.Add(Convert.ToDouble(i));
+            Dictionary<string, object> inputs = new Dictionary<string, object>();
+            inputs.Add(workflowInArg, itemList); 
+            RunSimpleForeach(inputs); RunParallelForeach(inputs); RunMultiThreading();
             Trace.Flush();
         }
 
@@ -38,17 +38,17 @@ namespace ParallelWorkflow
             Trace.WriteLine("**** MultiThread Workflow, Elapsed Time: " + sw.Elapsed.ToString());
         }
 
-        private static void RunParallelForeach(Dictionary<string, object> p)
+        private static void RunParallelForeach(Dictionary<string, object> inputs)
         {
             Stopwatch sw = Stopwatch.StartNew();
-            WorkflowInvoker.Invoke(new ParallelForeachWorkflow(), p);
+            WorkflowInvoker.Invoke(new ParallelForeachWorkflow(), inputs);
             Trace.WriteLine("**** Parallel Foreach, Elapsed Time: " + sw.Elapsed.ToString());
         }
 
-        private static void RunSimpleForeach(Dictionary<string, object> p)
+        private static void RunSimpleForeach(Dictionary<string, object> inputs)
         {
             Stopwatch sw = Stopwatch.StartNew();
-            WorkflowInvoker.Invoke(new ForeachWorkflow(), p);
+            WorkflowInvoker.Invoke(new ForeachWorkflow(), inputs);
             Trace.WriteLine("**** Simple Foreach, Elapsed Time: " + sw.Elapsed.ToString());
         }
 
